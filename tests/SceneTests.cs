@@ -274,6 +274,16 @@ public class SceneTests
 		Do ("tap promo");
 		System.Console.SetOut (console);
 		Assert.StartsWith ("OpenURL https://store.example/", output.ToString ());
+
+		string config = Path.Combine (System.AppContext.BaseDirectory, "Resources", "AMBuildConfig.json");
+		string shipped = File.ReadAllText (config);
+		File.WriteAllText (config, "{\"innerID\": \"another.build\"}");
+		try {
+			Start (1, 1);
+		} finally {
+			File.WriteAllText (config, shipped);
+		}
+		Assert.Null (Object.FindObjectOfType<CrossPromoButton> ());
 	}
 
 	[Fact]
