@@ -491,10 +491,6 @@ namespace UnityEngine
 		public Vector3 min {
 			get { return center - extents; }
 		}
-
-		public Vector3 max {
-			get { return center + extents; }
-		}
 	}
 
 	public class BoxCollider2D : Component
@@ -568,9 +564,9 @@ namespace UnityEngine
 			}
 		}
 
-		public static int GetInt (string key, int defaultValue = 0)
+		public static int GetInt (string key)
 		{
-			return Values.TryGetValue (key, out int value) ? value : defaultValue;
+			return Values.TryGetValue (key, out int value) ? value : 0;
 		}
 
 		public static void SetInt (string key, int value)
