@@ -40,8 +40,7 @@ public class CrossPromoButton : MonoBehaviour
 
 		public void StopBlip ()
 		{
-				// cancelAll stops every LeanTween tween, not only this blink.
-				LeanTween.cancelAll ();
+				LeanTween.cancel (blipImage.gameObject);
 		}
 
 		public void ButtonClick ()

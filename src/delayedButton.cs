@@ -13,6 +13,7 @@ public class delayedButton : MonoBehaviour {
     private float restime = 20f; //button recharge period in seconds
     
     public SpriteRenderer fill; //SpriteRenderer
+    private Sprite cropped; //last copy made by Update, destroyed when replaced
     
     //collected components
     MButton thisbutton;
@@ -57,7 +58,9 @@ public class delayedButton : MonoBehaviour {
 			Rect newrect = new Rect(0f,0f,fillWidth,Mathf.Max(1f,value*fillHeight)); 
 			// Pivot 0.5/value keeps the crop's bottom where the full sprite's bottom was, e.g.
 			// 0.25 gives pivot 2; value 0 skips the division.
-			fill.sprite = Sprite.Create(fill.sprite.texture,newrect,new Vector2(0.5f, (value > 0f) ? 0.5f/value:0f));
+			Sprite previous = cropped;
+			fill.sprite = cropped = Sprite.Create(fill.sprite.texture,newrect,new Vector2(0.5f, (value > 0f) ? 0.5f/value:0f));
+			if (previous != null) Destroy(previous);
 		}
 	}
     

@@ -57,9 +57,9 @@ public class LeanTween : MonoBehaviour
 		return tween;
 	}
 
-	public static void cancelAll ()
+	public static void cancel (GameObject target)
 	{
-		tweens.Clear ();
+		tweens.RemoveAll (tween => tween.target == target);
 	}
 
 	void Update ()

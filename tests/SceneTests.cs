@@ -227,6 +227,9 @@ public class SceneTests
 		Do ("wait 5");
 		Assert.Equal (0.25f, gauge.value, 2);
 		Assert.Equal (0.25f * 100f, gauge.fill.sprite.rect.height, 0);
+		Sprite crop = gauge.fill.sprite;
+		Do ("wait 0.02");
+		Assert.True (crop == null);
 		Assert.Contains ("can't do", Scene.Do ("tap recharge"));
 		Do ("tap equipment", "key Escape", "wait 5");
 		Assert.Equal (0.25f, gauge.value, 2);
