@@ -217,8 +217,8 @@ public class FightersController : MonoBehaviour {
 		}
 		
 		if (proto != null) {
-			GameObject weapon = Instantiate (proto, fighter.Head.transform.position, Quaternion.identity) as GameObject;
-			fighter.TakeHelmet (weapon.GetComponent<HelmetScript> ());
+			GameObject helmetObject = Instantiate (proto, fighter.Head.transform.position, Quaternion.identity) as GameObject;
+			fighter.TakeHelmet (helmetObject.GetComponent<HelmetScript> ());
 			// Helmets add shield and speed only.
 			fighter.armor += helmet.shield;
 			fighter.maxSpeed += helmet.speed;

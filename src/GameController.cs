@@ -101,14 +101,14 @@ public class GameController : MonoBehaviour
 		void CreateArena ()
 		{
 				ArenaBack.sprite = Resources.Load<Sprite> ("backgrounds/back_" + MyMApplication.currentTheme);
-				Renderer arenaHeight = ArenaBack.GetComponent<Renderer> ();
+				Renderer arenaRenderer = ArenaBack.GetComponent<Renderer> ();
 		
 				// Scales the background so its half-height is 1.3 × the camera's orthographic
 				// size. For example, size 5 gives a background 13 units tall.
-				ArenaBack.transform.localScale *= mainCamera.orthographicSize * 1.3f / arenaHeight.bounds.extents.y;
+				ArenaBack.transform.localScale *= mainCamera.orthographicSize * 1.3f / arenaRenderer.bounds.extents.y;
 		
-				float prportionWidth = arenaHeight.bounds.size.x;
-				float prportionHeight = arenaHeight.bounds.size.y;
+				float prportionWidth = arenaRenderer.bounds.size.x;
+				float prportionHeight = arenaRenderer.bounds.size.y;
 		
 				//there fix useful area
 				if (prportionHeight * mainCamera.aspect >= prportionWidth) {
@@ -136,26 +136,26 @@ public class GameController : MonoBehaviour
 				// 4, and 25% for the rest.
 				switch (MyMApplication.currentTheme) {
 				case 1:
-						wallHeight = arenaHeight.bounds.size.y * 0.2f;
+						wallHeight = arenaRenderer.bounds.size.y * 0.2f;
 						break;
 				case 2:
-						wallHeight = arenaHeight.bounds.size.y * 0.2f;
+						wallHeight = arenaRenderer.bounds.size.y * 0.2f;
 						break;
 				case 3:
-						wallHeight = arenaHeight.bounds.size.y * 0.2f;
+						wallHeight = arenaRenderer.bounds.size.y * 0.2f;
 						break;
 				case 4:
-						wallHeight = arenaHeight.bounds.size.y * 0.23f;
+						wallHeight = arenaRenderer.bounds.size.y * 0.23f;
 						break;
 				default:
-						wallHeight = arenaHeight.bounds.size.y * 0.25f;
+						wallHeight = arenaRenderer.bounds.size.y * 0.25f;
 						break;
 				}
 		
 				// Walls are 5 units thick and sit just outside the visible area. The bottom wall's
 				// top edge lies wallHeight above the background's lower edge.
 				Bottom.size = new Vector2 (MApplication.instance.visibleArena.width, 5f);
-				Bottom.gameObject.transform.position = new Vector3 (arenaHeight.bounds.center.x, arenaHeight.bounds.min.y + wallHeight - Bottom.size.y * 0.5f, 0);
+				Bottom.gameObject.transform.position = new Vector3 (arenaRenderer.bounds.center.x, arenaRenderer.bounds.min.y + wallHeight - Bottom.size.y * 0.5f, 0);
 		
 				cameraHalfWidth = mainCamera.orthographicSize * mainCamera.aspect;
 				cameraHalfHeight = mainCamera.orthographicSize;
