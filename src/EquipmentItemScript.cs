@@ -89,13 +89,12 @@ public class EquipmentItemScript : MonoBehaviour
 
 		public void setIsBodyPartBought (bool value)
 		{
-				bool isBought = value;
 				if (BodyPart == "lefthand") {
-						MyMApplication.isLeftHandBought = isBought;
+						MyMApplication.isLeftHandBought = value;
 				} else if (BodyPart == "righthand") {
-						MyMApplication.isRightHandBought = isBought;
+						MyMApplication.isRightHandBought = value;
 				} else if (BodyPart == "head") {
-						MyMApplication.isHeadBought = isBought;
+						MyMApplication.isHeadBought = value;
 				}
 				initialize ();
 		}
@@ -194,12 +193,10 @@ public class EquipmentItemScript : MonoBehaviour
 				// The list is rebuilt from the catalogue in catalogue order. currentIndex is kept
 				// and is re-clamped by loadSprite.
 				boughtWeaponsList = new List<WeaponInfo> ();
-				int number = 0;
 				foreach (WeaponInfo wi in MyMApplication.allWeapons.weapons) {
 						if (!(wi.isBought)) {
 								continue;
 						}
-						number++;
 						boughtWeaponsList.Add (wi);
 				}
 

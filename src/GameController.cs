@@ -39,8 +39,7 @@ public class GameController : MonoBehaviour
 				// return 5 first, then 4, and so on. Pop on an empty Stack throws.
 				freeLayerNumbers = new Stack<int> ();
 				for (int i = 0; i < 6; i++) {
-						int layerNumber = i;
-						freeLayerNumbers.Push (layerNumber);
+						freeLayerNumbers.Push (i);
 				}
 			
 				CreateArena ();
