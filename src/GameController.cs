@@ -91,7 +91,7 @@ public class GameController : MonoBehaviour
 				StartCoroutine (FadeText (GameVaraibles.instance.LevelLabel, 3.0f, 2.0f));
 		}
 
-		private IEnumerator FadeText (UnityEngine.UI.Text text, float delayTime, float fadeTime)
+		private IEnumerator FadeText (Text text, float delayTime, float fadeTime)
 		{
 				yield return new WaitForSeconds (delayTime);
 				text.CrossFadeAlpha (0.0f, fadeTime, true);
